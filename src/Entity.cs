@@ -52,7 +52,7 @@ public class Registry
 
     private ArchiveWriter archiveWriter;
 
-    public static readonly Registry Default;
+    public static readonly Registry Default = new Registry();
 }
 
 public class RecordInfo
