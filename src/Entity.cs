@@ -46,9 +46,9 @@ public class Registry
 {
     private ChecksumTable checksumTable;
 
-    private ew store;
+    private Store store;
 
-    private av cache;
+    private Cache cache;
 
     private ArchiveWriter archiveWriter;
 
@@ -300,7 +300,7 @@ public sealed class ArchiveEntry
     public string FileName;
 
     internal ImageDecoder Header;
-    internal u Info;
+    internal EntryInfo Info;
 
     internal uint Crc;
 

@@ -9,11 +9,11 @@ internal class ChecksumTable
 {
 }
 
-internal class ew
+internal class Store
 {
 }
 
-internal class av
+internal class Cache
 {
 }
 
@@ -29,6 +29,6 @@ internal class ImageDecoder
 {
 }
 
-internal class u
+internal class EntryInfo
 {
 }
