@@ -173,13 +173,9 @@ public partial class ILEmitter {
         /// </summary>
         public static ILEmitter.StackValue ShiftRight(ILEmitter.StackValue value, ILEmitter.StackValue shift) {
             if ((shift.AsInt32() & 8) != 0) {
-                ulong unsignedValue = value.AsUInt64();
-                int count = shift.ConvertToInt32();
-                return new ILEmitter.Int64Value((long)(unsignedValue >> (count & 63)));
+                return new ILEmitter.Int64Value((long)(value.AsUInt64() >> (shift.ConvertToInt32() & 63)));
             }
-            long signedValue = value.AsInt64();
-            int signedCount = shift.ConvertToInt32();
-            return new ILEmitter.Int64Value(signedValue >> (signedCount & 63));
+            return new ILEmitter.Int64Value(value.AsInt64() >> (shift.ConvertToInt32() & 63));
         }
         public override byte AsByte() {
             return (byte)longValue;
@@ -208,18 +204,12 @@ public partial class ILEmitter {
         /// </summary>
         public static ILEmitter.StackValue Remainder(ILEmitter.StackValue left, ILEmitter.StackValue right) {
             if ((right.AsInt32() & 8) != 0) {
-                ulong unsignedLeft = left.AsUInt64();
-                ulong unsignedRight = right.AsUInt64();
-                return new ILEmitter.Int64Value((long)(unsignedLeft % unsignedRight));
+                return new ILEmitter.Int64Value((long)(left.AsUInt64() % right.AsUInt64()));
             }
-            long signedLeft = left.AsInt64();
-            long signedRight = right.AsInt64();
-            return new ILEmitter.Int64Value(signedLeft % signedRight);
+            return new ILEmitter.Int64Value(left.AsInt64() % right.AsInt64());
         }
         public static ILEmitter.StackValue ShiftLeft(ILEmitter.StackValue value, ILEmitter.StackValue shift) {
-            long number = value.AsInt64();
-            int count = shift.ConvertToInt32();
-            return new ILEmitter.Int64Value(number << (count & 63));
+            return new ILEmitter.Int64Value(value.AsInt64() << (shift.ConvertToInt32() & 63));
         }
         public Int64Value(long value) {
             longValue = value;
@@ -245,8 +235,7 @@ public partial class ILEmitter {
         public override System.UIntPtr AsNativeUInt() {
             long value;
             if (System.IntPtr.Size == 4) {
-                int low = System.Runtime.InteropServices.Marshal.ReadInt32(Address);
-                value = (uint)low;
+                value = (uint)System.Runtime.InteropServices.Marshal.ReadInt32(Address);
             } else {
                 value = System.Runtime.InteropServices.Marshal.ReadInt64(Address);
             }
@@ -256,12 +245,10 @@ public partial class ILEmitter {
             return System.Runtime.InteropServices.Marshal.ReadInt16(Address);
         }
         public override sbyte AsSByte() {
-            byte value = System.Runtime.InteropServices.Marshal.ReadByte(Address);
-            return (sbyte)value;
+            return (sbyte)System.Runtime.InteropServices.Marshal.ReadByte(Address);
         }
         public override ushort AsUInt16() {
-            short value = System.Runtime.InteropServices.Marshal.ReadInt16(Address);
-            return (ushort)value;
+            return (ushort)System.Runtime.InteropServices.Marshal.ReadInt16(Address);
         }
         /// <summary>
         /// The clone shares Address, so both read the same memory and see each other's changes.
