@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
 
-public delegate void StreamHandler(string p0, System.IO.Stream p1);
+public delegate void StreamHandler(string name, System.IO.Stream stream);
 
 
 
